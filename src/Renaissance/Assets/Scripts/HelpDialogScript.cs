@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HelpDialogScript : DialogScript 
+{
+	public override void Continue()
+	{
+		base.Continue();
+	}
+}
