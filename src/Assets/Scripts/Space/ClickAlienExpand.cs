@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ClickAlienExpand : MonoBehaviour {
 		
-	void OnMouseUp() {
+	public void OnMouseUp() {
 		float y = -2.13f;
 		foreach (GroupStatBoxFill fill in transform.parent.parent.GetComponentsInChildren<GroupStatBoxFill>()) {
 			fill.transform.localPosition = new Vector3(0.2f, y, 0);

@@ -1,0 +1,10 @@
+using Xunit;
+
+public class JobTests
+{
+	[Fact]
+	public void J1_StartAGame()
+	{
+		Host.NewGame(7);
+	}
+}
