@@ -240,7 +240,7 @@ public class FlowPath : MonoBehaviour {
 						foreach (AlienGroup alien in toPlanet.alienGroups) {
 							if (fromGroup.underControl != alien.underControl || fromGroup.isTheInfected != alien.isTheInfected) { 
 								if (!alien.isHiddenInfected) {
-									int flow = Mathf.Min (new int[]{fromGroup.military, toGroup.military, Mathf.CeilToInt (2000/dist)});
+									int flow = Mathf.Min (new int[]{fromGroup.military, alien.military, Mathf.CeilToInt (2000/dist)});
 									
 									Debug.Log ("MIL battle at "+dist+": "+fromGroup.military+" - "+flow+" VS "+alien.military);
 									fromGroup.military -= flow;
