@@ -127,7 +127,9 @@ public class RuleTests
 		while (group.message != "They're eating everything!") {
 			Host.Wait(Host.FrameLength);
 		}
-		Assert.True(group.productionChange < 0);
+		int goods = group.production;
+		Do("wait 0.5");
+		Assert.True(group.production < goods);
 		while (group.message != "Food riots! Oh help us!") {
 			Host.Wait(Host.FrameLength);
 		}
