@@ -169,6 +169,7 @@ public class JobTests
 		Do("point Planet 5", "press", "release", "wait 2");
 		Assert.Equal(Color.white, Find<TextMesh>("PlanetBox/Title").color);
 		Planet planet = Find<Planet>("Planet 5");
+		Assert.Equal("Planet 5", Shown("TopRight/PlanetBox/Title"));
 		Assert.Equal(planet.maxPopulation.ToString("#,0") + " / " + planet.supportPopulation.ToString("#,0") + " / 700,000 / ", Shown("TopRight/PlanetBox/Description"));
 		Assert.Equal("Ockti", Shown("TopRight/PlanetBox/Group1/GroupName"));
 		Assert.Equal("\"Hi, we're ok. No worries.\"", Shown("TopRight/PlanetBox/Group1/Message"));
@@ -190,11 +191,11 @@ public class JobTests
 		AlienGroup native = Native("Planet 4"), virr = Find<Planet>("Planet 4").alienGroups[1];
 		WaitForMessage("MessageBoxInfect");
 		Do("click OK");
-		int strength = native.militaryStrength, virrStrength = virr.militaryStrength;
+		int[] strengths = { native.diplomacyStrength, native.militaryStrength, native.productionStrength, native.scienceStrength };
 		DialogScript recover = WaitForMessage("MessageBoxRecover");
 		Assert.Equal("The Orsonians of Planet 4 are gone; the Virr take what they left.", recover.GetText());
-		Assert.Equal(0, native.militaryStrength);
-		Assert.Equal(virrStrength + strength / 2, virr.militaryStrength);
+		Assert.Equal(0, native.diplomacyStrength + native.militaryStrength + native.productionStrength + native.scienceStrength);
+		Assert.Equal(new[] { strengths[0] / 2, 5 + strengths[1] / 2, strengths[2] / 2, strengths[3] / 2 }, new[] { virr.diplomacyStrength, virr.militaryStrength, virr.productionStrength, virr.scienceStrength });
 	}
 
 	[Fact]

@@ -124,13 +124,13 @@ public class RuleTests
 		Fastest();
 		AlienGroup group = Native("Planet 10");
 		Planet planet = Find<Planet>("Planet 10");
-		while (group.message != "They're eating everything!") {
+		for (int i = 0; i < 3000 && group.message != "They're eating everything!"; i++) {
 			Host.Wait(Host.FrameLength);
 		}
 		int goods = group.production;
 		Do("wait 0.5");
 		Assert.True(group.production < goods);
-		while (group.message != "Food riots! Oh help us!") {
+		for (int i = 0; i < 3000 && group.message != "Food riots! Oh help us!"; i++) {
 			Host.Wait(Host.FrameLength);
 		}
 		Assert.Equal(0, group.production);
