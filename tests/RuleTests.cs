@@ -135,6 +135,15 @@ public class RuleTests
 		}
 		Assert.Equal(0, group.production);
 		Assert.True(group.population < planet.supportPopulation);
+		// settlers far over a moon's support riot down to no one, not below
+		Start(7);
+		Fastest();
+		Flow("D", "Gates", "Planet 2");
+		WaitForMessage("MessageBoxConverted", 20);
+		Do("click OK");
+		Flow("P", "Gates", "Planet 2");
+		Assert.Null(WaitForMessage("MessageBoxNone", 20)); // 20 s, dismissing messages
+		Assert.DoesNotContain(Find<Planet>("Planet 2").alienGroups, g => g.population < 0);
 	}
 
 	[Fact]

@@ -131,8 +131,9 @@ public class AlienGroup : MonoBehaviour {
 					int produce = Mathf.FloorToInt (supported/100);				
 					if (produce > production) {
 						production = 0;
-						population -= supported*Random.Range(2, 10);
-						populationChange -= supported*Random.Range(2, 10);
+						float riot = Mathf.Min(population, supported*Random.Range(2, 10));
+						population -= riot;
+						populationChange -= riot;
 						message = "Food riots! Oh help us!";
 					} else {
 						production -= produce;
