@@ -21,7 +21,7 @@ public class DragMousePerspective : MonoBehaviour {
 	}
 	
 	void LateUpdate () {
-		Camera camera = (Camera)this.GetComponent(typeof(Camera));
+		Camera camera = GetComponent<Camera>();
 		// camera zoom
 		if (target != null)
 		{
