@@ -12,9 +12,9 @@ public partial class GenerateStellarSystem : MonoBehaviour
 	protected AlienGroup CreateAlienGroup(Planet planet)
 	{
 		planet.Calculate();
-		GameObject planetObject = Instantiate(Resources.Load("Prefabs/AlienGroup") as GameObject) as GameObject;
-		planetObject.transform.parent = planet.transform;
-		AlienGroup group = planetObject.GetComponent<AlienGroup>();
+		GameObject groupObject = Instantiate(Resources.Load("Prefabs/AlienGroup")) as GameObject;
+		groupObject.transform.parent = planet.transform;
+		AlienGroup group = groupObject.GetComponent<AlienGroup>();
 		group.speciesName = speciesNames[IntRange(0,speciesNames.Count-1)];
 		group.diplomacyStrength = (group.speciesName == "Ockti") ? IntRange(4, 9) : IntRange(1, 7);
 		group.militaryStrength = (group.speciesName == "Sharkkz") ? IntRange(4, 9) : IntRange(1, 7);
@@ -39,9 +39,9 @@ public partial class GenerateStellarSystem : MonoBehaviour
 	protected AlienGroup CreateInfectionGroup(Planet planet)
 	{
 		planet.Calculate();
-		GameObject planetObject = Instantiate(Resources.Load("Prefabs/AlienGroup") as GameObject) as GameObject;
-		planetObject.transform.parent = planet.transform;
-		AlienGroup group = planetObject.GetComponent<AlienGroup>();
+		GameObject groupObject = Instantiate(Resources.Load("Prefabs/AlienGroup")) as GameObject;
+		groupObject.transform.parent = planet.transform;
+		AlienGroup group = groupObject.GetComponent<AlienGroup>();
 		group.speciesName = "Virr";
 		group.name = group.speciesName;
 		group.diplomacyStrength = 0;
