@@ -14,7 +14,7 @@ public class RenderSelectRing : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		if (!(bool)transform.parent.GetComponent<Planet>() || !(bool)transform.parent.GetComponent<Planet>()) {
+		if (!transform.parent.GetComponent<Planet>()) {
 			lineRenderer.SetColors(Color.black,Color.black);
 		} else if (transform.parent.GetComponent<Planet>().virrControl) {
 			lineRenderer.SetColors(Color.magenta,Color.magenta);
