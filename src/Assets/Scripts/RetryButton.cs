@@ -15,8 +15,8 @@ public class RetryButton : MonoBehaviour {
 		// create a new system
 		GameObject.Find("-Planets-").GetComponent<GenerateStellarSystem>().Generate(Mathf.RoundToInt(Random.value*1000));
 		// load gates
-		GameObject aga = Instantiate(Resources.Load("Prefabs/Gates")) as GameObject;
-		aga.transform.parent = GameObject.Find("-Planets-").transform;
+		GameObject gates = Instantiate(Resources.Load("Prefabs/Gates")) as GameObject;
+		gates.transform.parent = GameObject.Find("-Planets-").transform;
 		// restart dialog
 		GameObject intro = GameObject.Find("GuiCamera").transform.FindChild("Root/Center/MessageBoxIntro1").gameObject;
 		intro.SetActive(true);
