@@ -39,27 +39,27 @@ public class ClickPlanetFocus : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit, 1000, 1 << LayerMask.NameToLayer("Planets")))
 			{
-				Planet tmp = hit.collider.transform.parent.GetComponent<Planet>();
-				if(dragFlow != null && tmp != null && tmp.transform != dragFlow.from)
+				Planet planet = hit.collider.transform.parent.GetComponent<Planet>();
+				if(dragFlow != null && planet != null && planet.transform != dragFlow.from)
 				{
-					foreach(FlowPath otherF in dragFlow.transform.parent.GetComponentsInChildren<FlowPath>())
+					foreach(FlowPath otherFlow in dragFlow.transform.parent.GetComponentsInChildren<FlowPath>())
 					{
-						if(otherF.transform.parent == dragFlow.transform.parent && otherF != dragFlow && otherF.flowDiplomacy == dragFlow.flowDiplomacy && otherF.flowMilitary == dragFlow.flowMilitary && otherF.flowGoods == dragFlow.flowGoods && otherF.flowScience == dragFlow.flowScience && otherF.flowPopulation == dragFlow.flowPopulation)
+						if(otherFlow.transform.parent == dragFlow.transform.parent && otherFlow != dragFlow && otherFlow.flowDiplomacy == dragFlow.flowDiplomacy && otherFlow.flowMilitary == dragFlow.flowMilitary && otherFlow.flowGoods == dragFlow.flowGoods && otherFlow.flowScience == dragFlow.flowScience && otherFlow.flowPopulation == dragFlow.flowPopulation)
 						{
-							Destroy(otherF.gameObject);
+							Destroy(otherFlow.gameObject);
 						}
 					}
-					dragFlow.to = tmp.transform;
+					dragFlow.to = planet.transform;
 					dragFlow.toPos = Vector3.zero;
 					dragFlow.highLight = false;
 				}
 				else
 				{
-					if(tmp != null)
+					if(planet != null)
 					{
-						GetComponent<DragMousePerspective>().target = tmp.transform;
-						GameObject.Find("PlanetBox").GetComponent<PlanetBoxFill>().planet = tmp;
-						tmp.selectRing.SetActive(true);
+						GetComponent<DragMousePerspective>().target = planet.transform;
+						GameObject.Find("PlanetBox").GetComponent<PlanetBoxFill>().planet = planet;
+						planet.selectRing.SetActive(true);
 					}
 				}
 			}
@@ -83,25 +83,25 @@ public class ClickPlanetFocus : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit, 1000, 1 << LayerMask.NameToLayer("Planets")))
 			{
-				Planet tmp = hit.collider.transform.parent.GetComponent<Planet>();
-				if(!tmp.underControl)
+				Planet planet = hit.collider.transform.parent.GetComponent<Planet>();
+				if(!planet.underControl)
 				{
-					tmp = null;
+					planet = null;
 				}
 
-				if(tmp != null)
+				if(planet != null)
 				{
 					if(GlobalTicker.filterDiplomacy.isOn || GlobalTicker.filterMilitary.isOn || GlobalTicker.filterScience.isOn || GlobalTicker.filterGoods.isOn || GlobalTicker.filterPopulation.isOn)
 					{
-						dragFlow = ((GameObject)Instantiate(Resources.Load("Prefabs/FlowPath") as GameObject)).GetComponent<FlowPath>();
+						dragFlow = (Instantiate(Resources.Load("Prefabs/FlowPath")) as GameObject).GetComponent<FlowPath>();
 						dragFlow.flowDiplomacy = GlobalTicker.filterDiplomacy.isOn;
 						dragFlow.flowMilitary = GlobalTicker.filterMilitary.isOn;
 						dragFlow.flowScience = GlobalTicker.filterScience.isOn;
 						dragFlow.flowGoods = GlobalTicker.filterGoods.isOn;
 						dragFlow.flowPopulation = GlobalTicker.filterPopulation.isOn;
-						dragFlow.transform.parent = tmp.transform;
+						dragFlow.transform.parent = planet.transform;
 						dragFlow.transform.localPosition = Vector3.zero;
-						dragFlow.from = tmp.transform;
+						dragFlow.from = planet.transform;
 						dragFlow.toPos = new Vector3(1,0,0);
 						dragFlow.toWidth = 0;
 						dragFlow.fromWidth = 5;
@@ -120,11 +120,11 @@ public class ClickPlanetFocus : MonoBehaviour
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit, 1000, 1 << LayerMask.NameToLayer("Planets")))
 			{
-				Planet tmp = hit.collider.transform.parent.GetComponent<Planet>();
-				if(tmp != dragFlow.from.GetComponent<Planet>())
+				Planet planet = hit.collider.transform.parent.GetComponent<Planet>();
+				if(planet != dragFlow.from.GetComponent<Planet>())
 				{
 					dragFlow.highLight = true;
-					hoverPlanet = tmp;
+					hoverPlanet = planet;
 				}
 			}
 			else
