@@ -27,8 +27,7 @@ public class DialogScript : MonoBehaviour
 			
 			if(focus.GetComponent<Planet>() != null)
 			{
-				Planet tmp = focus.GetComponent<Planet>();
-				GameObject.Find("PlanetBox").GetComponent<PlanetBoxFill>().planet = tmp;
+				GameObject.Find("PlanetBox").GetComponent<PlanetBoxFill>().planet = focus.GetComponent<Planet>();
 			}
 		}
 		Camera.main.GetComponent<ClickPlanetFocus>().catchMouse = false;
@@ -48,12 +47,12 @@ public class DialogScript : MonoBehaviour
 	{
 		if(topDialog != null)
 		{
-			DialogScript tmp = topDialog;
-			while(tmp.nextDialog != null)
+			DialogScript last = topDialog;
+			while(last.nextDialog != null)
 			{
-				tmp = tmp.nextDialog.GetComponent<DialogScript>();
+				last = last.nextDialog.GetComponent<DialogScript>();
 			}
-			tmp.nextDialog = this.gameObject;
+			last.nextDialog = this.gameObject;
 		}
 		else
 		{
